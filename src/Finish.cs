@@ -9,6 +9,7 @@ public class Finish : MonoBehaviour
 
     int currentSceneIndex;
     int totalScenesCount;
+    bool hasFinished;
 
     // Start is called before the first frame update
     void Start()
@@ -19,9 +20,8 @@ public class Finish : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        // The trigger fires on every entry, so a second touch before loading schedules another
-        // load.
-        if (other.tag == "Player")
+        // hasFinished makes a second touch before loading a no-op, so the finish runs once.
+        if (other.tag == "Player" && !hasFinished)
         {
             levelFinisher();
         }
@@ -30,6 +30,7 @@ public class Finish : MonoBehaviour
     void levelFinisher()
     {
         Debug.Log("Level Finished!");
+        hasFinished = true;
         finishSource.Play();
         finishEffect.Play();
         
