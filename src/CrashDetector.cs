@@ -8,14 +8,14 @@ public class CrashDetector : MonoBehaviour
     
     
     
-    SurfaceEffector2D s;
+    SurfaceEffector2D surfaceEffector;
     AudioSource crashSource;
     bool hasCrashed;
     
     // Start is called before the first frame update
     void Start()
     {
-        s = FindObjectOfType<SurfaceEffector2D>();
+        surfaceEffector = FindObjectOfType<SurfaceEffector2D>();
         crashSource = GetComponent<AudioSource>();
     }
     
@@ -41,7 +41,7 @@ public class CrashDetector : MonoBehaviour
         crashEffect.Play();
         
         // Disabling the effector stops the slope from pushing the crashed rider further.
-        s.enabled = false;
+        surfaceEffector.enabled = false;
         
         // The name string must match reloadLevelScene exactly; Invoke fails silently on a rename.
         Invoke("reloadLevelScene", reloadInvokeTime);

@@ -11,14 +11,14 @@ public class PlayerController : MonoBehaviour
 
     private Rigidbody2D rb;
 
-    private SurfaceEffector2D s;
+    private SurfaceEffector2D surfaceEffector;
 
     private bool playerCanMove = true;
 
     void Start()
     {
         rb = GetComponent<Rigidbody2D>();
-        s = FindObjectOfType<SurfaceEffector2D>();
+        surfaceEffector = FindObjectOfType<SurfaceEffector2D>();
     }
 
     void Update()
@@ -59,7 +59,7 @@ public class PlayerController : MonoBehaviour
     {
         if (Input.GetKey(KeyCode.S)|| Input.GetKey(KeyCode.DownArrow))
         {
-            s.speed = slowSpeed;
+            surfaceEffector.speed = slowSpeed;
         }
     }
 
@@ -67,11 +67,11 @@ public class PlayerController : MonoBehaviour
     {
         if (Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.UpArrow))
         {
-            s.speed = boostSpeed;
+            surfaceEffector.speed = boostSpeed;
         }
         else
         {
-            s.speed = baseSpeed;
+            surfaceEffector.speed = baseSpeed;
         }
     }
 
